@@ -1,0 +1,50 @@
+using JetBrains.Annotations;
+using UnityEngine;
+
+public class SwordCamera : MonoBehaviour
+{
+    private Sword _objectAttachedTo;
+    public void SetObjectAttachedTo(Sword objectAttachedTo)
+    {
+        _objectAttachedTo = objectAttachedTo;
+    }
+    
+    private readonly Vector3 _relativeCameraDistanceToObjectToFollow = new Vector3(0f, 0f, -4f);
+
+    private void Start()
+    {
+        GoToSamePosition(_objectAttachedTo);
+    }
+
+    private void Update()
+    {
+        if (WasThrown(_objectAttachedTo) && !CollidedWithEnemy(_objectAttachedTo))
+        {
+            GoToSamePosition(_objectAttachedTo);
+        }
+    }
+
+    private bool WasThrown([NotNull] Sword objectToCheck)
+    {
+        return objectToCheck.GetThrown();
+    }
+
+    private bool CollidedWithEnemy([NotNull] Sword objectToCheck)
+    {
+        return objectToCheck.GetCollidedWithEnemy();
+    }
+
+    public void GoToSamePosition([NotNull] Sword objectToFollow)
+    {
+        var newTransform = objectToFollow.transform.position;
+        newTransform += _relativeCameraDistanceToObjectToFollow;
+        transform.position = newTransform;
+    }
+    
+    public void GoToSamePosition([NotNull] Slingshot objectToFollow)
+    {
+        var newTransform = objectToFollow.transform.position;
+        newTransform += _relativeCameraDistanceToObjectToFollow;
+        transform.position = newTransform;
+    }
+}
