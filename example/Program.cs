@@ -51,6 +51,7 @@ public static class Program
                 Console.WriteLine("commands: drag DX DY SECONDS, click, wait SECONDS");
                 break;
         }
+        Engine.Frame();
     }
 
     public static string Status()

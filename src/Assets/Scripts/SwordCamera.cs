@@ -18,7 +18,7 @@ public class SwordCamera : MonoBehaviour
 
     private void Update()
     {
-        if (WasThrown(_objectAttachedTo) && !CollidedWithEnemy(_objectAttachedTo))
+        if (_objectAttachedTo != null && WasThrown(_objectAttachedTo) && !CollidedWithEnemy(_objectAttachedTo))
         {
             GoToSamePosition(_objectAttachedTo);
         }
