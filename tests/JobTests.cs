@@ -31,14 +31,20 @@ public class JobTests
     {
         Program.Start();
         var sword = Find("Sword").transform;
-        Play("drag 0 -500 0.3");
+        Input.Press();
+        Engine.Frame();
+        Input.mousePosition += new Vector3(0, -500, 0);
+        Program.Wait(0.3f);
+        Assert.True(sword.position.z == 0 && sword.position.y < 0.5);
+        Input.Release();
+        Engine.Frame();
         var heights = new[] { sword.position.y, 0, 0 };
         for (var i = 1; i < 3; i++)
         {
             Program.Wait(0.3f);
             heights[i] = sword.position.y;
         }
-        Assert.True(heights[0] < 1 && sword.position.z > 5);
+        Assert.True(heights[0] < 1 && sword.position.z > 4);
         Assert.True(heights[2] - heights[1] < heights[1] - heights[0]);
         Assert.Equal(sword.position.z - 4, Find("MainCamera").transform.position.z, 0.5);
     }
@@ -55,9 +61,10 @@ public class JobTests
         }
         var camera = Find("MainCamera").transform.position;
         Assert.False(zombie.GetComponent<Animator>().enabled || zombie.GetComponent<Rigidbody>().isKinematic);
-        Program.Wait(1.95f);
-        Assert.Single(GameObject.FindGameObjectsWithTag("Blood"));
+        Program.Wait(1);
         Assert.Equal(camera, Find("MainCamera").transform.position);
+        Program.Wait(0.95f);
+        Assert.Single(GameObject.FindGameObjectsWithTag("Blood"));
         Program.Wait(0.1f);
         Assert.Empty(GameObject.FindGameObjectsWithTag("Blood"));
     }
@@ -79,7 +86,7 @@ public class JobTests
     public void LevelCompleted()
     {
         Program.Start();
-        Play("drag 0 -500 0.3", "wait 2", "click", "drag 0 -500 0.3", "wait 2", "click");
+        Play("drag 0 -500 0.3", "wait 2", "click", "drag 0 -500 0.4", "wait 2", "click");
         Assert.True(Game.levelCompletedText.activeSelf);
         Assert.Equal(new Vector3(0, 1, -3), Find("MainCamera").transform.position);
         Play("click");

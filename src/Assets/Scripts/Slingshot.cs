@@ -80,7 +80,7 @@ public class Slingshot : MonoBehaviour
     {
         var dragVector = (Vector2) Input.mousePosition - _dragStartPosition;
         dragVector *= DragSpeed;
-        objectToPull.transform.Translate(dragVector);
+        objectToPull.transform.position += (Vector3) dragVector;
     }
 
     private void Throw([NotNull] Sword objectToThrow)
