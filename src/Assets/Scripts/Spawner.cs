@@ -27,9 +27,9 @@ public class Spawner : MonoBehaviour
     public (Sword, SwordCamera, Slingshot) SpawnAllPlayerRelatedObjects()
     {
         var sword = SpawnSword();
-        var script1 = SpawnCamera(sword);
-        var script2 = SpawnSlingshot(sword);
-        return (sword, script1, script2);
+        var swordCamera = SpawnCamera(sword);
+        var slingshot = SpawnSlingshot(sword);
+        return (sword, swordCamera, slingshot);
     }
 
     private SwordCamera SpawnCamera(Sword sword)
