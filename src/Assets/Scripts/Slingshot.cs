@@ -15,7 +15,7 @@ public class Slingshot : MonoBehaviour
 
     private bool _skipFrame;
 
-    private readonly Vector3 _relativeCameraDistanceToObject = new Vector3(0, 0, 1);
+    private readonly Vector3 _relativeDistanceToObject = new Vector3(0, 0, 1);
 
     public void SetMunition(Sword munition)
     {
@@ -65,7 +65,7 @@ public class Slingshot : MonoBehaviour
     public void PositionRelatedTo([NotNull] Sword objectToRelateTo)
     {
         var newTransform = objectToRelateTo.transform.position;
-        newTransform += _relativeCameraDistanceToObject;
+        newTransform += _relativeDistanceToObject;
         transform.position = newTransform;
     }
 
