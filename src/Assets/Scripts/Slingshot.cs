@@ -64,9 +64,9 @@ public class Slingshot : MonoBehaviour
 
     public void PositionRelatedTo([NotNull] Sword objectToRelateTo)
     {
-        var newTransform = objectToRelateTo.transform.position;
-        newTransform += _relativeDistanceToObject;
-        transform.position = newTransform;
+        var newPosition = objectToRelateTo.transform.position;
+        newPosition += _relativeDistanceToObject;
+        transform.position = newPosition;
     }
 
     public void Reset()

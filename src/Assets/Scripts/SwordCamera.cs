@@ -36,15 +36,15 @@ public class SwordCamera : MonoBehaviour
 
     public void GoToSamePosition([NotNull] Sword objectToFollow)
     {
-        var newTransform = objectToFollow.transform.position;
-        newTransform += _relativeCameraDistanceToObjectToFollow;
-        transform.position = newTransform;
+        var newPosition = objectToFollow.transform.position;
+        newPosition += _relativeCameraDistanceToObjectToFollow;
+        transform.position = newPosition;
     }
     
     public void GoToSamePosition([NotNull] Slingshot objectToFollow)
     {
-        var newTransform = objectToFollow.transform.position;
-        newTransform += _relativeCameraDistanceToObjectToFollow;
-        transform.position = newTransform;
+        var newPosition = objectToFollow.transform.position;
+        newPosition += _relativeCameraDistanceToObjectToFollow;
+        transform.position = newPosition;
     }
 }
